@@ -136,6 +136,7 @@ public class LevelManager : MonoBehaviour
 
                 if (GUI.Button(iconUpgradeRect, string.Empty, "upgrade_button"))
                 {
+                    isShowingBox = true;
                 }
             }            
         }
