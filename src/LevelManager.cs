@@ -273,13 +273,13 @@ public class LevelManager : MonoBehaviour
                 if (Input.touches[0].phase == TouchPhase.Ended)
                 {
                     touchEndX = Input.touches[0].position.x;
-                    // A swipe to the left, where x decreases, moves to the next page. Any other
-                    // release, including a tap with no movement, counts as going back one page.
+                    // A swipe to the left, where x decreases, moves to the next page, and one to
+                    // the right goes back one page. A tap with no movement leaves the page.
                     if (touchBeginX - touchEndX > 0)
                     {
                         direct = 1;
                     }
-                    else
+                    else if (touchBeginX - touchEndX < 0)
                     {
                         direct = -1;
                     }

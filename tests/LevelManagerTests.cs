@@ -101,7 +101,7 @@ public class LevelManagerTests
     }
 
     [Fact]
-    public void SwipeToTheLeftOnAPhoneTurnsThePage()
+    public void SwipesOnAPhoneTurnThePageAndATapDoesNot()
     {
         var manager = Scene.Open("Sublevel_Unlocked=25");
         Scene.Touch(manager, TouchPhase.Began, 400);
@@ -109,6 +109,14 @@ public class LevelManagerTests
         Settle(manager);
         Assert.Equal(1, CurrentPage());
         Assert.Equal("21", Labels()[0]);
+
+        Scene.Touch(manager, TouchPhase.Began, 100);
+        Scene.Touch(manager, TouchPhase.Ended, 100);
+        Assert.Equal(1, CurrentPage());
+
+        Scene.Touch(manager, TouchPhase.Began, 100);
+        Scene.Touch(manager, TouchPhase.Ended, 400);
+        Assert.Equal(0, CurrentPage());
     }
 
     [Fact]
