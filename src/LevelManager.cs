@@ -78,7 +78,7 @@ public class LevelManager : MonoBehaviour
     ArrayList winArrayList = new ArrayList();
     public static List<int> starNumbers = new List<int>();
     public static List<int> tmpUnlockedSubLevel = new List<int>();
-    private static int totalStart = 0;
+    private static int totalStars = 0;
 
 	float top = 20;
 
@@ -212,7 +212,7 @@ public class LevelManager : MonoBehaviour
         var starNumberStr = PlayerPrefs.GetString("Star_Number");
         // The star total is reset before parsing. starNumbers is cleared only when the saved
         // string is non-empty, so an empty string keeps whatever list was loaded before.
-        totalStart = 0;
+        totalStars = 0;
         if (starNumberStr != string.Empty)
         {
             var starArray = starNumberStr.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
@@ -221,7 +221,7 @@ public class LevelManager : MonoBehaviour
             {
                 var star = int.Parse(starArray[i]);
                 starNumbers.Add(star);
-                totalStart += star;
+                totalStars += star;
             }
         }
 
@@ -349,7 +349,7 @@ public class LevelManager : MonoBehaviour
     /// <summary>
     /// Returns true if any element equals t. t must not be null, because Equals is called on it.
     /// </summary>
-    bool Contanst<T>(T[] ts, T t)
+    bool Contains<T>(T[] ts, T t)
     {
         foreach (T a in ts)
         {
@@ -453,35 +453,35 @@ public class LevelManager : MonoBehaviour
                                     {
                                         case 1:
                                         {
-                                            var texturex = levelIcons[donvi];
+                                            var digitTexture = levelIcons[donvi];
                                             buttonNumberRect.x += buttonNumberRect.width * 1.5f;
-                                            GUI.DrawTexture(buttonNumberRect, texturex);
+                                            GUI.DrawTexture(buttonNumberRect, digitTexture);
                                             break;
                                         }
 
                                         case 2:
                                         {
-                                            var texturex = levelIcons[chuc];
+                                            var digitTexture = levelIcons[chuc];
                                             buttonNumberRect.x += buttonNumberRect.width;
-                                            GUI.DrawTexture(buttonNumberRect, texturex);
+                                            GUI.DrawTexture(buttonNumberRect, digitTexture);
 
-                                            texturex = levelIcons[donvi];
+                                            digitTexture = levelIcons[donvi];
                                             buttonNumberRect.x += buttonNumberRect.width;
-                                            GUI.DrawTexture(buttonNumberRect, texturex);
+                                            GUI.DrawTexture(buttonNumberRect, digitTexture);
                                             break;
                                         }
 
                                         case 3:
                                         {
-                                            var texturex = levelIcons[tram];
+                                            var digitTexture = levelIcons[tram];
                                             buttonNumberRect.x += buttonNumberRect.width * 0.8f;
-                                            GUI.DrawTexture(buttonNumberRect, texturex);
-                                            texturex = levelIcons[chuc];
+                                            GUI.DrawTexture(buttonNumberRect, digitTexture);
+                                            digitTexture = levelIcons[chuc];
                                             buttonNumberRect.x += buttonNumberRect.width * 0.8f;
-                                            GUI.DrawTexture(buttonNumberRect, texturex);
-                                            texturex = levelIcons[donvi];
+                                            GUI.DrawTexture(buttonNumberRect, digitTexture);
+                                            digitTexture = levelIcons[donvi];
                                             buttonNumberRect.x += buttonNumberRect.width * 0.8f;
-                                            GUI.DrawTexture(buttonNumberRect, texturex);
+                                            GUI.DrawTexture(buttonNumberRect, digitTexture);
                                             break;
                                         }
                                     }
@@ -562,12 +562,12 @@ public class LevelManager : MonoBehaviour
         bigStarRect.width = Screen.width * 0.15f;
         bigStarRect.height = bigStarRect.width;
         bigStarRect.y = backButtonRect.y;
-        var numberStat = totalStart;
+        var numberStars = totalStars;
         // The star total is split into digits the same way as the level numbers. Totals of 1000 or
         // more have no matching case and draw no digits.
-        var starDonvi = (numberStat % 100) % 10;
-        var starChuc = Mathf.FloorToInt(numberStat / 10) % 10;
-        var starTram = Mathf.FloorToInt(numberStat / 100);
+        var starDonvi = (numberStars % 100) % 10;
+        var starChuc = Mathf.FloorToInt(numberStars / 10) % 10;
+        var starTram = Mathf.FloorToInt(numberStars / 100);
 
         var starNumberStarRect = new Rect();//number
         starNumberStarRect.width = Screen.width * 0.055f;
@@ -576,13 +576,13 @@ public class LevelManager : MonoBehaviour
         // The star icon is right-aligned. Its width is reserved for the digits plus 4 more glyphs,
         // which are the fixed glyphs drawn after the digits.
         bigStarRect.x =
-            Screen.width - (startSubLevelLeft + (numberStat.ToString().Length + 4) * starNumberStarRect.width +
+            Screen.width - (startSubLevelLeft + (numberStars.ToString().Length + 4) * starNumberStarRect.width +
                          bigStarRect.width);
         starNumberStarRect.x = bigStarRect.x + bigStarRect.width;
         starNumberStarRect.y = Screen.height * 0.04f + (dY + subLevelButtonWidth) * 5 + dY + Screen.height * 0.05f + (Screen.width * 0.11f - Screen.height * 0.05f) / 2;
 
         GUI.DrawTexture(bigStarRect, BigStar);
-        switch (numberStat.ToString().Length)
+        switch (numberStars.ToString().Length)
         {
             case 1:
                 {
@@ -765,16 +765,16 @@ public class LevelManager : MonoBehaviour
         equalRect.y = bombARect.y + (bombARect.height - bombNumberRect.height) / 2;
 
         // The price is drawn as fixed digit textures, 1-0-0, which matches BOMB_A_PRICE = 100.
-        var texture1 = coinIconNumbers[1];
-        GUI.DrawTexture(equalRect, texture1);
+        var priceTextureA = coinIconNumbers[1];
+        GUI.DrawTexture(equalRect, priceTextureA);
         equalRect.x += equalRect.width;
 
-        texture1 = coinIconNumbers[0];
-        GUI.DrawTexture(equalRect, texture1);
+        priceTextureA = coinIconNumbers[0];
+        GUI.DrawTexture(equalRect, priceTextureA);
         equalRect.x += equalRect.width;
 
-        texture1 = coinIconNumbers[0];
-        GUI.DrawTexture(equalRect, texture1);
+        priceTextureA = coinIconNumbers[0];
+        GUI.DrawTexture(equalRect, priceTextureA);
 
         var coinIconARect = new Rect();
         coinIconARect.width = Screen.width * 0.08f;
@@ -839,16 +839,16 @@ public class LevelManager : MonoBehaviour
         equalBRect.y = bombBRect.y + (bombBRect.height - bombBNumberRect.height) / 2;
 
         // The price digits 2-0-0 match BOMB_B_PRICE = 200.
-        var texture3 = coinIconNumbers[2];
-        GUI.DrawTexture(equalBRect, texture3);
+        var priceTextureB = coinIconNumbers[2];
+        GUI.DrawTexture(equalBRect, priceTextureB);
         equalBRect.x += equalBRect.width;
 
-        texture3 = coinIconNumbers[0];
-        GUI.DrawTexture(equalBRect, texture3);
+        priceTextureB = coinIconNumbers[0];
+        GUI.DrawTexture(equalBRect, priceTextureB);
         equalBRect.x += equalBRect.width;
 
-        texture3 = coinIconNumbers[0];
-        GUI.DrawTexture(equalBRect, texture3);
+        priceTextureB = coinIconNumbers[0];
+        GUI.DrawTexture(equalBRect, priceTextureB);
 
         var coinIconBRect = new Rect();
         coinIconBRect.width = Screen.width * 0.08f;
@@ -910,16 +910,16 @@ public class LevelManager : MonoBehaviour
         equalCRect.y = bombCRect.y + (bombCRect.height - bombCNumberRect.height) / 2;
 
         // The price digits 3-0-0 match BOMB_C_PRICE = 300.
-        var texture4 = coinIconNumbers[3];
-        GUI.DrawTexture(equalCRect, texture4);
+        var priceTextureC = coinIconNumbers[3];
+        GUI.DrawTexture(equalCRect, priceTextureC);
         equalCRect.x += equalCRect.width;
 
-        texture4 = coinIconNumbers[0];
-        GUI.DrawTexture(equalCRect, texture4);
+        priceTextureC = coinIconNumbers[0];
+        GUI.DrawTexture(equalCRect, priceTextureC);
         equalCRect.x += equalCRect.width;
 
-        texture4 = coinIconNumbers[0];
-        GUI.DrawTexture(equalCRect, texture4);
+        priceTextureC = coinIconNumbers[0];
+        GUI.DrawTexture(equalCRect, priceTextureC);
 
         var coinIconCRect = new Rect();
         coinIconCRect.width = Screen.width * 0.08f;
@@ -982,14 +982,14 @@ public class LevelManager : MonoBehaviour
         #endregion
 
         #region Buy Action
-        var byttoNRect = new Rect();
-        byttoNRect.width = Screen.width*0.22f;
-        byttoNRect.height = Screen.height*0.1f;
-        byttoNRect.x = backgroundRect.x + Screen.width*0.1f;
-        byttoNRect.y = coinAmount.y + coinAmount.height + Screen.height*0.01f;
-        GUI.DrawTexture(byttoNRect, buyButtoun);
+        var buyButtonRect = new Rect();
+        buyButtonRect.width = Screen.width*0.22f;
+        buyButtonRect.height = Screen.height*0.1f;
+        buyButtonRect.x = backgroundRect.x + Screen.width*0.1f;
+        buyButtonRect.y = coinAmount.y + coinAmount.height + Screen.height*0.01f;
+        GUI.DrawTexture(buyButtonRect, buyButtoun);
 
-        if (GUI.Button(byttoNRect, string.Empty, "back_button"))
+        if (GUI.Button(buyButtonRect, string.Empty, "back_button"))
         {
             // Coins are saved as the reduced balance. Bomb counts are added on top of the stored
             // stock rather than replacing it.
