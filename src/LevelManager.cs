@@ -364,13 +364,8 @@ public class LevelManager : MonoBehaviour
     private void DrawSubLevelButtons()
     {
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), backgrounds[0], ScaleMode.StretchToFill);
-        var x = 20f;
-        var y = 20f;
-
-        var xDissatnce = Screen.width / 2 - (numberSubLevelPages / 2) * x * 1.5f;
 
         int number = 0;
-        int mok = 0;
         for (var i = 0; i < numberSubLevelPages; i++)
         {
             var left = currentSubLevelLeft + i * Screen.width;
