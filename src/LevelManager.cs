@@ -523,9 +523,9 @@ public class LevelManager : MonoBehaviour
 
             /* for dot */
             var rect = new Rect();                                              
-            // The dots are placed below the 5 rows using the same dY and button size as the grid.
-            // The literal 5 matches numberRowPerPage.
-            rect.y = Screen.height * 0.04f + (dY + subLevelButtonWidth) * 5 + dY;
+            // The dots are placed below the numberRowPerPage rows using the same dY and button
+            // size as the grid.
+            rect.y = Screen.height * 0.04f + (dY + subLevelButtonWidth) * numberRowPerPage + dY;
             // One dot is drawn per page, with a gap of one dot width on the left. Many pages can
             // run past the right edge of the screen.
             rect.x = Screen.width * 0.09f + Screen.width * 0.09f * i;
@@ -541,7 +541,7 @@ public class LevelManager : MonoBehaviour
 
         // The back button is aligned with the grid's left margin and sits just below the page
         // dots.
-        var backButtonRect = new Rect(startSubLevelLeft, Screen.height * 0.04f + (dY + subLevelButtonWidth) * 5 + dY + Screen.height * 0.03f, Screen.height * 0.102f, Screen.height * 0.103f);
+        var backButtonRect = new Rect(startSubLevelLeft, Screen.height * 0.04f + (dY + subLevelButtonWidth) * numberRowPerPage + dY + Screen.height * 0.03f, Screen.height * 0.102f, Screen.height * 0.103f);
         GUI.DrawTexture(backButtonRect, BackButton);
         if (GUI.Button(backButtonRect, string.Empty, "back_button"))
         {
@@ -574,7 +574,7 @@ public class LevelManager : MonoBehaviour
             Screen.width - (startSubLevelLeft + (numberStars.ToString().Length + 4) * starNumberStarRect.width +
                          bigStarRect.width);
         starNumberStarRect.x = bigStarRect.x + bigStarRect.width;
-        starNumberStarRect.y = Screen.height * 0.04f + (dY + subLevelButtonWidth) * 5 + dY + Screen.height * 0.05f + (Screen.width * 0.11f - Screen.height * 0.05f) / 2;
+        starNumberStarRect.y = Screen.height * 0.04f + (dY + subLevelButtonWidth) * numberRowPerPage + dY + Screen.height * 0.05f + (Screen.width * 0.11f - Screen.height * 0.05f) / 2;
 
         GUI.DrawTexture(bigStarRect, BigStar);
         switch (numberStars.ToString().Length)
