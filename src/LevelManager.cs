@@ -557,12 +557,11 @@ public class LevelManager : MonoBehaviour
         bigStarRect.width = Screen.width * 0.15f;
         bigStarRect.height = bigStarRect.width;
         bigStarRect.y = backButtonRect.y;
-        var numberStars = totalStars;
         // The star total is split into digits the same way as the level numbers. Totals of 1000 or
         // more have no matching case and draw no digits.
-        var starDonvi = (numberStars % 100) % 10;
-        var starChuc = Mathf.FloorToInt(numberStars / 10) % 10;
-        var starTram = Mathf.FloorToInt(numberStars / 100);
+        var starDonvi = (totalStars % 100) % 10;
+        var starChuc = Mathf.FloorToInt(totalStars / 10) % 10;
+        var starTram = Mathf.FloorToInt(totalStars / 100);
 
         var starNumberStarRect = new Rect();//number
         starNumberStarRect.width = Screen.width * 0.055f;
@@ -571,13 +570,13 @@ public class LevelManager : MonoBehaviour
         // The star icon is right-aligned. Its width is reserved for the digits plus 4 more glyphs,
         // which are the fixed glyphs drawn after the digits.
         bigStarRect.x =
-            Screen.width - (startSubLevelLeft + (numberStars.ToString().Length + 4) * starNumberStarRect.width +
+            Screen.width - (startSubLevelLeft + (totalStars.ToString().Length + 4) * starNumberStarRect.width +
                          bigStarRect.width);
         starNumberStarRect.x = bigStarRect.x + bigStarRect.width;
         starNumberStarRect.y = Screen.height * 0.04f + (dY + subLevelButtonWidth) * numberRowPerPage + dY + Screen.height * 0.05f + (Screen.width * 0.11f - Screen.height * 0.05f) / 2;
 
         GUI.DrawTexture(bigStarRect, BigStar);
-        switch (numberStars.ToString().Length)
+        switch (totalStars.ToString().Length)
         {
             case 1:
                 {
